@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class GoToGame : MonoBehaviour
+{
+    public void Go()
+    {
+        SceneManager.LoadSceneAsync("Game");
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class popupScript : MonoBehaviour
+{
+    public GameObject popupPanel;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    public void exitButton()
+    {
+        popupPanel.gameObject.SetActive(false);
+    }
+    public void adButton()
+    {
+        popupPanel.gameObject.SetActive(true);
+    }
+}

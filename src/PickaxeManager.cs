@@ -101,7 +101,7 @@ public class PickaxeManager : MonoBehaviour
         {
             GameObject.Find("/Canvas/scrollListInv/listViewportInv/listContentInv/spasiteljDusaNasih.Amin.").GetComponentInChildren<Text>().text = zaCuvanje.rescue.ToString();
         } else { Destroy(GameObject.Find("/Canvas/scrollListInv/listViewportInv/listContentInv/spasiteljDusaNasih.Amin.")); };
-        if (zaCuvanje.ladder >= 0)
+        if (zaCuvanje.ladder > 0)
         {
             GameObject.Find("/Canvas/LadderButton/Text").GetComponent<Text>().text = zaCuvanje.ladder.ToString();
         } else {

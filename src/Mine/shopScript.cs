@@ -640,6 +640,7 @@ namespace Mine
 
         private void ShowPanel()
         {
+            DontHaveMoneyPanel.SetActive(true);
         }
 
         /// <summary>

@@ -203,6 +203,7 @@ public class FixedJoystick : Joystick
                 }
             }
         }
+        TimeLeft -= Time.deltaTime;
         // Builds m:ss: seconds are TimeLeft minus its whole minutes, floored, with a leading 0
         // below 10, so 125.7 s shows 2:05.
         string Add = string.Empty;
@@ -210,7 +211,6 @@ public class FixedJoystick : Joystick
         {
             Add = Add + "0";
         }
-        TimeLeft -= Time.deltaTime;
         if(TimeLeft > 0)
         {
             timeleft.text = Math.Floor(TimeLeft / 60).ToString() + ":" + Add + Math.Floor(TimeLeft - 60*Math.Floor(TimeLeft/60)).ToString();

@@ -9,7 +9,9 @@ public class MenuTests : Play
         Engine.Load("Menu");
         Assert.Equal(1f, PlayerPrefs.GetFloat("muzika"));
         Assert.Equal(1f, PlayerPrefs.GetFloat("zvuk"));
-        Do("click /Canvas/Settings", "click /Canvas/X");
+        Do("click /Canvas/Settings");
+        Assert.NotNull(Find("Muzika(Clone)"));
+        Do("click /Canvas/X");
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Single(Engine.All(), g => g.name == "Muzika(Clone)");
     }

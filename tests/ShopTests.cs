@@ -117,17 +117,21 @@ public class ShopTests : Play
     [Fact]
     public void H5_chest_gives_a_reward_from_the_table_and_shows_it()
     {
-        Shop(200);
-        Do("click /Canvas/chest");
-        Assert.NotNull(Find("/Canvas/ChestPanel"));
-        string reward = Find("/Canvas/ChestPanel/Reward").GetComponent<Image>().sprite.name;
-        string caption = Label("/Canvas/ChestPanel/RewardText");
-        if (reward == "imgGold")
-            Assert.Equal(caption.Substring(1) + "$", Label("/Canvas/Coins"));
-        else if (reward == "imgXray")
-            Assert.Equal(new[] { "Count 1", "0$" }, new[] { Label("/Canvas/xrayT"), Label("/Canvas/Coins") });
-        else
-            Assert.Equal(new[] { "imgGem", "1" }, new[] { reward, Label("/Canvas/gemovi") });
+        int coins = 40000, xrays = 0, gems = 0;
+        Shop(coins);
+        for (int i = 0; i < 200; i++)
+        {
+            Do("click /Canvas/chest");
+            string reward = Find("/Canvas/ChestPanel/Reward").GetComponent<Image>().sprite.name;
+            string caption = Label("/Canvas/ChestPanel/RewardText");
+            coins += reward == "imgGold" ? int.Parse(caption.Substring(1)) - 200 : -200;
+            xrays += reward == "imgXray" ? 1 : 0;
+            gems += reward == "imgGem" ? 1 : 0;
+            Assert.Equal(coins + "$", Label("/Canvas/Coins"));
+        }
+        Assert.True(xrays > 0 && gems > 0);
+        Assert.Equal("Count " + xrays, Label("/Canvas/xrayT"));
+        Assert.Equal(gems.ToString(), Label("/Canvas/gemovi"));
         Do("click /Canvas/ChestPanel/Close");
         Assert.Null(Find("/Canvas/ChestPanel"));
     }

@@ -691,6 +691,7 @@ namespace Mine
                     player.gemovi += 1;
                     player.sacuvajGem();
                     GameObject.Find("/Canvas/gemovi").GetComponent<Text>().text = player.gemovi.ToString();
+                    player.ispisiPare(ref pareT);
                     break;
             }
         }

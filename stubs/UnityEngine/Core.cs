@@ -21,10 +21,12 @@ namespace UnityEngine
             return o != null && !o.destroyed;
         }
 
+        /// <summary>
+        /// Copies a GameObject, such as a prefab, with its components and children into the scene.
+        /// </summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject go = original as GameObject;
-            return go != null ? (T)(Object)go.Copy(null) : original;
+            return (T)(Object)(original as GameObject).Copy(null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -39,9 +41,8 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go == null || go.destroyed)
                 return;
-            go.transform.SetParent(null);
-            Engine.roots.Remove(go);
             go.MarkDestroyed();
+            go.transform.SetParent(null);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -316,7 +317,7 @@ namespace UnityEngine
             repeats.RemoveAll(r => !r.target.gameObject);
             SceneName = scene;
             Scenes[scene]();
-            foreach (MonoBehaviour b in Active().Where(b => !b.awoken))
+            foreach (MonoBehaviour b in Behaviours().Where(b => !b.awoken))
                 Call(b, "Awake", () => b.awoken = true);
             Frame(0);
         }
@@ -324,12 +325,12 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            foreach (MonoBehaviour b in Active().Where(b => !b.started))
+            foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
             {
                 Call(b, "Awake", () => b.awoken = true, !b.awoken);
                 Call(b, "Start", () => b.started = true);
             }
-            foreach (MonoBehaviour b in Active().Where(b => b.started))
+            foreach (MonoBehaviour b in Behaviours().Where(b => b.started))
                 Call(b, "Update", () => { });
             Time.time += deltaTime;
             foreach (Repeat r in repeats.Where(r => r.next <= Time.time).ToList())
@@ -346,7 +347,7 @@ namespace UnityEngine
                 Load(pending.scene);
         }
 
-        static List<MonoBehaviour> Active()
+        static List<MonoBehaviour> Behaviours()
         {
             return All().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
         }

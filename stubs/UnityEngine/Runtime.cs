@@ -126,7 +126,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite;
         public bool flipX;
         public int sortingOrder;
     }

@@ -163,6 +163,7 @@ public class GameTests : Play
         Assert.Equal("24", Label("/Canvas/scrollListInv/listViewportInv/listContentInv/pijuc1/Text"));
         Assert.Equal(99f, PlayerPrefs.GetFloat("Energija"), 1);
         Assert.Equal("99", Label("/Canvas/Energy/Count"));
+        Assert.Equal(-4.4f, ((RectTransform)Find("/Canvas/Energy/Bar").transform).anchoredPosition.x, 1);
         Assert.Equal(11, new playerScript().ucitajMatricuString().Split(' ').Select(int.Parse).ElementAt(2 * 7 + 3));
     }
 

@@ -146,8 +146,10 @@ public static class Runner
         Text text = go.GetComponent<Text>();
         Slider slider = go.GetComponent<Slider>();
         Button button = go.GetComponent<Button>();
+        Image image = go.GetComponent<Image>();
         output.WriteLine(path
             + (text != null ? " \"" + text.text + "\"" : "")
+            + (image != null && image.sprite != null ? " <" + image.sprite.name + ">" : "")
             + (slider != null ? FormattableString.Invariant($" {slider.value:0.00}") : "")
             + (button != null ? " [button" + (button.enabled ? "" : ", disabled") + (button.interactable ? "" : ", not interactable") + "]" : ""));
         for (int i = 0; i < go.transform.childCount; i++)

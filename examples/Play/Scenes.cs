@@ -74,7 +74,6 @@ public static class Scenes
     {
         GameObject go = Engine.Prefab(Obj(name));
         Add<T>(go);
-        Add<SpriteRenderer>(go);
         return go;
     }
 

@@ -36,7 +36,7 @@ public class GameTests : Play
         Assert.Equal("Level 1", Label("/Canvas/Level"));
         Assert.Equal("0$", Label("/Canvas/Cash"));
         Assert.Equal("0/" + value * 4 / 5 + "$ Dug Up", Label("/Canvas/Value"));
-        LevelGenerator gen = The<LevelGenerator>();
+        LevelGenerator gen = Runner.First<LevelGenerator>();
         Assert.Equal("ladder", TileAt(gen.MainTilemap, columns / 2, 0));
         Assert.Equal("indestructible", TileAt(gen.MainTilemap, 0, 0));
         Assert.NotNull(Find("Sign(Clone)"));
@@ -193,7 +193,7 @@ public class GameTests : Play
             int[,] before = (int[,])Grid.Clone();
             Do(key == null ? "wait 0" : "key " + key, "wait 0.02", "click /Canvas/PickaxeButton", "wait 2");
             Assert.Equal(before, Grid);
-            Assert.False(The<FixedJoystick>().IsDigging);
+            Assert.False(Runner.First<FixedJoystick>().IsDigging);
             Engine.Keys.Clear();
         }
         NoDig(3, -1, "UpArrow");

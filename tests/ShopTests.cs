@@ -163,14 +163,14 @@ public class ShopTests : Play
         Assert.Equal("Game", Engine.SceneName);
         Assert.Equal(94, PlayerPrefs.GetInt("coins"));
         Engine.Load("Shop");
-        The<GoToGame>().Go();
+        Runner.First<GoToGame>().Go();
         Engine.Settle();
         Assert.Equal("Game", Engine.SceneName);
         Engine.Load("Shop");
-        The<shopScript>().LoadGameInBackground();
+        Runner.First<shopScript>().LoadGameInBackground();
         Engine.Settle();
         Assert.Equal("Shop", Engine.SceneName);
-        The<shopScript>().LaunchGame();
+        Runner.First<shopScript>().LaunchGame();
         Engine.Settle();
         Assert.Equal("Game", Engine.SceneName);
     }

@@ -60,7 +60,8 @@ public static class Runner
                     output.WriteLine("no active slider at " + words[1]);
                 break;
             case "wait":
-                for (int i = 0; i < Math.Round(Number(words[1]) / Step) && !Engine.Quit; i++)
+                double frames = Math.Round(Number(words[1]) / Step);
+                for (int i = 0; i < frames && !Engine.Quit; i++)
                     Engine.Frame(Step);
                 break;
             case "show":
@@ -77,6 +78,14 @@ public static class Runner
         Engine.Settle();
         if (Engine.SceneName != scene)
             output.WriteLine("scene " + Engine.SceneName);
+    }
+
+    /// <summary>
+    /// The first component of type T in the scene, or null.
+    /// </summary>
+    public static T First<T>() where T : class
+    {
+        return Engine.All().Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 
     static float Number(string word)
@@ -103,7 +112,7 @@ public static class Runner
     /// </summary>
     static void Stick(float x, float y, TextWriter output, bool release = false)
     {
-        Joystick joystick = Engine.All().Select(g => g.GetComponent<Joystick>()).FirstOrDefault(j => j != null);
+        Joystick joystick = First<Joystick>();
         if (joystick == null)
         {
             output.WriteLine("no joystick here");
@@ -129,7 +138,7 @@ public static class Runner
         if (player)
             output.WriteLine("player " + player.transform.position);
         output.WriteLine("mixer " + string.Join(" ", Scenes.Mixer.Values.Select(v => v.Key + FormattableString.Invariant($" {v.Value:0.00}"))));
-        LevelGenerator gen = Engine.All().Select(g => g.GetComponent<LevelGenerator>()).FirstOrDefault(l => l != null);
+        LevelGenerator gen = First<LevelGenerator>();
         if (gen != null && gen.IzgledLevela != null)
         {
             output.WriteLine("grid");

@@ -9,7 +9,7 @@ public class LevelGenerator : MonoBehaviour
     public void Update()
     {
         //zapamti poziciju
-        if (GameObject.Find("/Player").transform.position.x > 1 || GameObject.Find("/Player").transform.position.y < 0)
+        if (GameObject.Find("/Player").transform.position.x >= 1 || GameObject.Find("/Player").transform.position.y < 0)
         {
             skripta.pozicijaY = GameObject.Find("/Player").transform.position.y;
             skripta.pozicijaX = GameObject.Find("/Player").transform.position.x;

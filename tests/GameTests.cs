@@ -145,7 +145,7 @@ public class GameTests : Play
         SavedLevel(3, -1, Mine);
         Grid[2, 3] = 4;
         Tilemap cracks = Pickaxe.digtilemap;
-        Do("key DownArrow", "wait 0.02", "click /Canvas/PickaxeButton");
+        Do("key DownArrow", "wait 0.02", "press /Canvas/PickaxeButton");
         Assert.Equal("crack1", TileAt(cracks, 3, -2));
         Do("wait 0.6");
         Assert.Equal("crack2", TileAt(cracks, 3, -2));
@@ -177,7 +177,7 @@ public class GameTests : Play
         Assert.Equal(1.5f / 2.6f, Pickaxe.PickTime, 4);
         Assert.Equal(Color.white, Pickaxe.picc3.GetComponent<Image>().color);
         Assert.Equal(Color.black, Pickaxe.picc1.GetComponent<Image>().color);
-        Do("stick -0.2 0", "wait 0.02", "release", "click /Canvas/PickaxeButton", "wait 0.6");
+        Do("stick -0.2 0", "wait 0.02", "release", "press /Canvas/PickaxeButton", "wait 0.6");
         Assert.Equal(11, Grid[2, 2]);
         Assert.Equal(9, PlayerPrefs.GetInt("Pick3"));
         Assert.Equal(25, PlayerPrefs.GetInt("Pick1"));
@@ -191,7 +191,7 @@ public class GameTests : Play
             PlayerPrefs.SetFloat("Energija", energy);
             SavedLevel(x, y, Mine);
             int[,] before = (int[,])Grid.Clone();
-            Do(key == null ? "wait 0" : "key " + key, "wait 0.02", "click /Canvas/PickaxeButton", "wait 2");
+            Do(key == null ? "wait 0" : "key " + key, "wait 0.02", "press /Canvas/PickaxeButton", "wait 2");
             Assert.Equal(before, Grid);
             Assert.False(Runner.First<FixedJoystick>().IsDigging);
             Engine.Keys.Clear();
@@ -204,14 +204,20 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void G4_ore_is_not_dug_with_a_full_backpack()
+    public void G4_ore_is_not_dug_with_a_full_backpack_and_letting_go_frees_the_miner_or_cancels_the_dig()
     {
         PlayerPrefs.SetInt("Ruda1", 70);
         SavedLevel(3, -2, Mine);
-        Do("click /Canvas/PickaxeButton", "wait 2");
+        Do("press /Canvas/PickaxeButton", "wait 2");
         Assert.Equal(2, Grid[2, 2]);
         Assert.Equal(0, PlayerPrefs.GetInt("coins"));
         Assert.Equal("0/70 free space.", Label("/Canvas/Ranac"));
+        Grid[2, 4] = 11;
+        Do("release /Canvas/PickaxeButton", "stick 1 0", "wait 0.2", "release");
+        Assert.True(PlayerAt.x > 3.5f);
+        Do("press /Canvas/PickaxeButton", "wait 0.5", "release /Canvas/PickaxeButton", "wait 2");
+        Assert.Equal(0, Grid[2, 5]);
+        Assert.Equal(25, PlayerPrefs.GetInt("Pick1"));
     }
 
     [Fact]
@@ -334,7 +340,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void G10_rescue_puts_the_miner_back_on_the_surface()
+    public void G10_rescue_puts_the_miner_back_on_the_surface_where_he_is_after_a_trip_to_the_shop()
     {
         PlayerPrefs.SetInt("Rescue", 1);
         SavedLevel(3, -2, Mine);
@@ -342,6 +348,9 @@ public class GameTests : Play
         Assert.Equal(new Vector3(1, 1, 0), PlayerAt);
         Assert.Equal(0, PlayerPrefs.GetInt("Rescue"));
         Assert.Null(Find("/Canvas/scrollListInv/listViewportInv/listContentInv/spasiteljDusaNasih.Amin."));
+        Do("wait 0.02", "stick -1 0", "wait 0.5", "release", "click /Canvas/Play");
+        Assert.Equal("Game", Engine.SceneName);
+        Assert.Equal(new Vector3(1, 1, 0), PlayerAt);
     }
 
     [Fact]

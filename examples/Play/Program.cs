@@ -42,8 +42,14 @@ public static class Runner
             case "stick":
                 Stick(Number(words[1]), Number(words[2]), output);
                 break;
+            case "press":
+                Press(rest, output);
+                break;
             case "release":
-                Stick(0, 0, output, true);
+                if (rest == "")
+                    Stick(0, 0, output, true);
+                else
+                    Press(rest, output, true);
                 break;
             case "key":
                 KeyCode key = Enum.Parse<KeyCode>(words[1]);
@@ -105,6 +111,21 @@ public static class Runner
             output.WriteLine(path + " is not interactable");
         else
             button.onClick.Invoke();
+    }
+
+    /// <summary>
+    /// Presses the pointer on the object at path and holds it, or lets it go, as its pointer handler gets it.
+    /// </summary>
+    static void Press(string path, TextWriter output, bool release = false)
+    {
+        GameObject go = GameObject.Find(path);
+        PointerEventData touch = new PointerEventData { position = go ? (Vector2)go.transform.position : Vector2.zero };
+        if (!go || go.GetComponent<IPointerDownHandler>() == null)
+            output.WriteLine("nothing to press at " + path);
+        else if (release)
+            go.GetComponent<IPointerUpHandler>().OnPointerUp(touch);
+        else
+            go.GetComponent<IPointerDownHandler>().OnPointerDown(touch);
     }
 
     /// <summary>

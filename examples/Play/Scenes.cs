@@ -1,11 +1,13 @@
 // The four scenes, built in code as Unity's scene files would hold them: the objects that the
-// scripts find by path, their components, the scripts' Inspector fields and each button's onClick.
+// scripts find by path, their components, the scripts' Inspector fields, each button's onClick and
+// the pickaxe button's event trigger.
 // Sprites, tiles and the audio mixer are blank placeholders.
 using System.Reflection;
 using Mine;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.Tilemaps;
 using UnityEngine.UI;
 
@@ -170,7 +172,11 @@ public static class Scenes
         Add<Image>(pickaxe);
         js.pickaxeb = Add<Button>(pickaxe);
         PickaxeManager pm = Art(Add<PickaxeManager>(pickaxe));
-        js.pickaxeb.onClick.AddListener(pm.StartDigging);
+        EventTrigger.Entry down = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
+        down.callback.AddListener(e => pm.StartDigging());
+        EventTrigger.Entry up = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
+        up.callback.AddListener(e => pm.StopDigging());
+        Add<EventTrigger>(pickaxe).triggers.AddRange(new[] { down, up });
         pm.levelgen = gen.gameObject;
         pm.instance = gen;
         pm.player = player;

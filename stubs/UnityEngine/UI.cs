@@ -1,7 +1,8 @@
 /*
  * Stand-in for Unity's UI (no Unity here): events and their listeners, rect transforms, pointer
- * events, and the Text, Button, Image and Slider components as plain values. Nothing is drawn;
- * the host clicks a button by invoking its onClick.
+ * events and the event trigger, and the Text, Button, Image and Slider components as plain values.
+ * Nothing is drawn; the host clicks a button by invoking its onClick and presses an object by
+ * calling its pointer handlers.
  */
 using System.Collections.Generic;
 
@@ -76,6 +77,36 @@ namespace UnityEngine
         public interface IPointerUpHandler
         {
             void OnPointerUp(PointerEventData eventData);
+        }
+
+        public enum EventTriggerType
+        {
+            PointerDown,
+            PointerUp
+        }
+
+        /// <summary>
+        /// Calls the entries of a pointer event's kind when the pointer goes down or up on its object.
+        /// </summary>
+        public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+        {
+            public class Entry
+            {
+                public EventTriggerType eventID;
+                public Events.UnityEvent<PointerEventData> callback = new Events.UnityEvent<PointerEventData>();
+            }
+
+            public List<Entry> triggers = new List<Entry>();
+
+            public void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
+
+            public void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
+
+            void Execute(EventTriggerType kind, PointerEventData eventData)
+            {
+                foreach (Entry entry in triggers.FindAll(e => e.eventID == kind))
+                    entry.callback.Invoke(eventData);
+            }
         }
     }
 

@@ -119,10 +119,13 @@ public static class Runner
     static void Press(string path, TextWriter output, bool release = false)
     {
         GameObject go = GameObject.Find(path);
-        PointerEventData touch = new PointerEventData { position = go ? (Vector2)go.transform.position : Vector2.zero };
         if (!go || go.GetComponent<IPointerDownHandler>() == null)
+        {
             output.WriteLine("nothing to press at " + path);
-        else if (release)
+            return;
+        }
+        PointerEventData touch = new PointerEventData { position = go.transform.position };
+        if (release)
             go.GetComponent<IPointerUpHandler>().OnPointerUp(touch);
         else
             go.GetComponent<IPointerDownHandler>().OnPointerDown(touch);

@@ -1,8 +1,8 @@
 /*
  * Drives one Google Mobile Ads rewarded video: Start loads it and wires the load, fail, close and
- * reward events. Other code calls setV to save a reward kind under "vrsta" in PlayerPrefs, then
- * ShowRewardedAd. When the reward event fires, the saved kind picks which PlayerPrefs flag is set
- * to 1, and closing the ad loads the next one.
+ * reward events, which OnDestroy takes off again. Other code calls setV to save a reward kind
+ * under "vrsta" in PlayerPrefs, then ShowRewardedAd. When the reward event fires, the saved kind
+ * picks which PlayerPrefs flag is set to 1, and closing the ad loads the next one.
  */
 using System;
 using UnityEngine;
@@ -25,10 +25,19 @@ public class adScript : MonoBehaviour
         imgReward = GetComponent<Image>();
         rewardVideo = GoogleMobileAds.Api.RewardBasedVideoAd.Instance;
         RequestRewardedAd();
-        rewardVideo.OnAdClosed += (sende, e) => HandleRewardBasedVideoClosed(sende, e);
-        rewardVideo.OnAdLoaded += (sender, e) => HandleRewardBasedVideoLoaded(sender, e);
-        rewardVideo.OnAdRewarded += (sender, e) => HandleRewardBasedVideoRewarded(sender,e);
-        rewardVideo.OnAdFailedToLoad += (sender, e) => HandleRewardBasedVideoOnFailed(sender, e);
+        rewardVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+        rewardVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+        rewardVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardVideo.OnAdFailedToLoad += HandleRewardBasedVideoOnFailed;
+    }
+
+    void OnDestroy()
+    {
+        // The ad is one for the whole game, so a destroyed script takes its handlers off it.
+        rewardVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+        rewardVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardVideo.OnAdFailedToLoad -= HandleRewardBasedVideoOnFailed;
     }
 
     //Akcije koje se dogadjaju pri promeni vrednosti u filmicima

@@ -154,6 +154,8 @@ public class playerScript
     public void ucitajRanac()
     {
         levelRanac = ucitajLevelRanac();
+        if(levelRanac > 5)
+            levelRanac = 5;
         dynamit = ucitajDynamit();
         bomb = ucitajBomb();
         xray = ucitajXray();
@@ -804,7 +806,7 @@ public class playerScript
          Ycord = ucitajYcord();
          MatricaString = ucitajMatricuString();
          Matrica = new int[Xcord,Ycord];
-         string[] c = MatricaString.Split(' ');
+         string[] c = (MatricaString ?? string.Empty).Split(' ');
          int brojac = 0;
          for (int i = 0; i < Matrica.GetLength(0); ++i)
             for (int j = 0; j < Matrica.GetLength(1); ++j)

@@ -45,7 +45,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void G1_a_resumed_level_comes_back_and_a_new_even_level_is_square()
+    public void G1_a_resumed_level_comes_back_one_never_saved_is_built_and_a_new_even_level_is_square()
     {
         PlayerPrefs.SetInt("value", 3);
         PlayerPrefs.SetInt("NeededGold", 40);
@@ -63,6 +63,11 @@ public class GameTests : Play
         Assert.Equal(6, Grid.GetLength(1));
         Assert.Equal(15, PlayerPrefs.GetInt("Ladder"));
         Assert.Equal(0, PlayerPrefs.GetInt("NewLevel"));
+
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt("NewLevel", 0);
+        Engine.Load("Game");
+        Assert.Equal(new playerScript().PretvoriMatricuUString(Grid), PlayerPrefs.GetString("MatricaString"));
     }
 
     [Fact]

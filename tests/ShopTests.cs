@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Mine;
 using UnityEngine;
 using UnityEngine.UI;
@@ -167,10 +168,11 @@ public class ShopTests : Play
         Engine.Settle();
         Assert.Equal("Game", Engine.SceneName);
         Engine.Load("Shop");
-        Runner.First<shopScript>().LoadGameInBackground();
+        shopScript shop = Runner.First<shopScript>();
+        Assert.True(Task.Run(shop.LoadGameInBackground).Wait(2000), "loading in the background holds up the frame");
         Engine.Settle();
         Assert.Equal("Shop", Engine.SceneName);
-        Runner.First<shopScript>().LaunchGame();
+        shop.LaunchGame();
         Engine.Settle();
         Assert.Equal("Game", Engine.SceneName);
     }

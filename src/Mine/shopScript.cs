@@ -105,9 +105,9 @@ namespace Mine
         {
             async = Application.LoadLevelAsync("Game");
             async.allowSceneActivation = false;
-            // With activation disabled, the reported progress stops at 0.9, so this loop is
-            // waiting for that point.
-            while (async.progress < 0.9f)
+            // With activation disabled, the reported progress stops at 0.9. It only grows between
+            // frames, so it is logged once here and not waited for.
+            if (async.progress < 0.9f)
             {
                 Debug.Log(async.progress);
             }
@@ -474,9 +474,9 @@ namespace Mine
             {
                 Debug.Log("hop");
                 System.Random random = new System.Random();
-                // Next(1, 19) returns 1 to 18, so only nizNagrada[1] through nizNagrada[18] can be
-                // drawn. A new Random is created on each click.
-                int rnd = random.Next(1, 19);
+                // Next(0, 20) returns 0 to 19, so any entry of nizNagrada can be drawn. A new
+                // Random is created on each click.
+                int rnd = random.Next(0, 20);
                 setImg(tuStavi, rnd, tuText);
 
                 chestPanel.gameObject.SetActive(true);
@@ -680,8 +680,10 @@ namespace Mine
                     player.coins += 250;
                     // The 250 coins added above exactly cover function6's price. With free
                     // backpack space, the x-ray is bought and coins end where they started. With
-                    // no space, function6 returns early and the 250 coins stay unsaved in player.
+                    // no space, function6 returns early and the 250 coins are kept, saved and shown.
                     function6();
+                    player.sacuvajCoins();
+                    player.ispisiPare(ref pareT);
                     break;
                 // A single gem is added and saved through sacuvajGem, and the gem label is
                 // rewritten directly because ispisiPare only handles the gold label here.

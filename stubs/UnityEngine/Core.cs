@@ -1,8 +1,8 @@
 /*
  * Stand-in for the Unity engine's object model (no Unity here): GameObjects with a parent/child
  * hierarchy and components, Find by path or name, Instantiate, Destroy and DontDestroyOnLoad, and
- * the life cycle (Awake, Start, Update, InvokeRepeating) that Engine runs frame by frame.
- * Nothing is drawn: positions are plain values and no physics runs.
+ * the life cycle (Awake, Start, Update, InvokeRepeating, OnDestroy) that Engine runs frame by
+ * frame. Nothing is drawn: positions are plain values and no physics runs.
  */
 using System;
 using System.Collections.Generic;
@@ -145,6 +145,8 @@ namespace UnityEngine
 
         internal void MarkDestroyed()
         {
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>())
+                Engine.Call(b, "OnDestroy", () => { }, b.awoken);
             destroyed = true;
             foreach (Component c in components)
                 c.destroyed = true;
@@ -335,6 +337,8 @@ namespace UnityEngine
             Time.time += deltaTime;
             foreach (Repeat r in repeats.Where(r => r.next <= Time.time).ToList())
                 Call(r.target, r.method, () => r.next += r.rate);
+            if (pending != null)
+                pending.loaded = true;
             Settle();
         }
 
@@ -356,7 +360,7 @@ namespace UnityEngine
         /// Calls the method by name on a live, enabled behaviour of an active object, after
         /// marking the call done; an exception is printed and the frame goes on, as in Unity.
         /// </summary>
-        static void Call(MonoBehaviour b, string method, Action done, bool wanted = true)
+        internal static void Call(MonoBehaviour b, string method, Action done, bool wanted = true)
         {
             if (!wanted || !b.gameObject || !b.enabled || !b.gameObject.activeInHierarchy)
                 return;

@@ -95,11 +95,13 @@ namespace UnityEngine
     {
         internal string scene;
         public bool allowSceneActivation = true;
+        internal bool loaded;
 
         /// <summary>
-        /// Loading takes no time here: 0.9 while activation is held back, else 1.
+        /// Loading goes on between frames: 0 until a frame ends, then 0.9 while activation is held
+        /// back; 1 once it is allowed.
         /// </summary>
-        public float progress { get { return allowSceneActivation ? 1f : 0.9f; } }
+        public float progress { get { return allowSceneActivation ? 1f : loaded ? 0.9f : 0f; } }
     }
 
     public static class Application

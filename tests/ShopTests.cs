@@ -1,5 +1,5 @@
 using System.Linq;
-using System.Threading.Tasks;
+using System.Threading;
 using Mine;
 using UnityEngine;
 using UnityEngine.UI;
@@ -169,7 +169,9 @@ public class ShopTests : Play
         Assert.Equal("Game", Engine.SceneName);
         Engine.Load("Shop");
         shopScript shop = Runner.First<shopScript>();
-        Assert.True(Task.Run(shop.LoadGameInBackground).Wait(2000), "loading in the background holds up the frame");
+        Thread load = new Thread(shop.LoadGameInBackground) { IsBackground = true };
+        load.Start();
+        Assert.True(load.Join(2000), "loading in the background holds up the frame");
         Engine.Settle();
         Assert.Equal("Shop", Engine.SceneName);
         shop.LaunchGame();

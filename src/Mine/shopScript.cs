@@ -118,19 +118,19 @@ namespace Mine
         private void Start()
         {
 
-            // The chest result panel starts hidden. function8 shows it and closeChest hides it.
+            // The chest result panel starts hidden. OpenChest shows it and closeChest hides it.
             chestPanel.gameObject.SetActive(false);
 
             gemovi = PlayerPrefs.GetInt("gemovi");
-            backpack.onClick.AddListener(function0);
-            lamp.onClick.AddListener(function1);
-            economy.onClick.AddListener(function2);
-            dynamite.onClick.AddListener(function3);
-            bomb.onClick.AddListener(function4);
-            xray.onClick.AddListener(function6);
-            ladder.onClick.AddListener(function7);
-            rescue.onClick.AddListener(function5);
-            chest.onClick.AddListener(function8);
+            backpack.onClick.AddListener(UpgradeBackpack);
+            lamp.onClick.AddListener(UpgradeLamp);
+            economy.onClick.AddListener(UpgradeEconomy);
+            dynamite.onClick.AddListener(BuyDynamite);
+            bomb.onClick.AddListener(BuyBomb);
+            xray.onClick.AddListener(BuyXray);
+            ladder.onClick.AddListener(BuyLadder);
+            rescue.onClick.AddListener(BuyRescue);
+            chest.onClick.AddListener(OpenChest);
             pick1.onClick.AddListener(BuyPick1);
             pick2.onClick.AddListener(BuyPick2);
             pick3.onClick.AddListener(BuyPick3);
@@ -168,7 +168,7 @@ namespace Mine
         /// Targets 2 to 4 use the gold tier, target 5 costs 150 gems, and anything higher goes to
         /// ShowPanel.
         /// </summary>
-        void function0()
+        void UpgradeBackpack()
         {
             int level = int.Parse(backpackT.text.Split(' ')[1]) + 1;
             if (level < 5)
@@ -234,11 +234,11 @@ namespace Mine
             chestPanel.SetActive(false);
         }
         /// <summary>
-        /// Lamp upgrade, using the same tiers as function0: gold up to level 4 at 200 times
-        /// levelLampa, then 150 gems for level 5. It also refreshes the backpack-space line after
+        /// Lamp upgrade, using the same tiers as UpgradeBackpack: gold up to level 4 at 200
+        /// times levelLampa, then 150 gems for level 5. It also refreshes the backpack-space line after
         /// the upgrade.
         /// </summary>
-        void function1()
+        void UpgradeLamp()
         {
 
             int level = int.Parse(lampT.text.Split(' ')[1]) + 1;
@@ -288,7 +288,7 @@ namespace Mine
         /// Economy upgrade, following the same tier rules with levelEkonomija as the price
         /// multiplier.
         /// </summary>
-        void function2()
+        void UpgradeEconomy()
         {
             int level = int.Parse(economyT.text.Split(' ')[1]) + 1;
             if (level < 5)
@@ -336,7 +336,7 @@ namespace Mine
         /// Buys one dynamite for the 75 price. Like the other consumables, it requires free
         /// backpack space.
         /// </summary>
-        void function3()
+        void BuyDynamite()
         {
          
             // If preostaloMesta is 0, the whole purchase is skipped silently and no price check
@@ -366,9 +366,9 @@ namespace Mine
         }
 
         /// <summary>
-        /// Buys a bomb for 150, with the same space check and label update as function3.
+        /// Buys a bomb for 150, with the same space check and label update as BuyDynamite.
         /// </summary>
-        void function4()
+        void BuyBomb()
         {
             if (player.preostaloMesta > 0)
             {
@@ -391,10 +391,9 @@ namespace Mine
         }
 
         /// <summary>
-        /// Buys a rescue for 100. It is wired to the rescue button even though the name numbering
-        /// differs.
+        /// Buys a rescue for 100.
         /// </summary>
-        void function5()
+        void BuyRescue()
         {
             if (player.preostaloMesta > 0)
             {
@@ -418,7 +417,7 @@ namespace Mine
         /// <summary>
         /// Buys an x-ray for 250. setImg also calls it for a type-4 chest reward.
         /// </summary>
-        void function6()
+        void BuyXray()
         {
             if (player.preostaloMesta > 0)
             {
@@ -443,7 +442,7 @@ namespace Mine
         /// Buys a ladder for a price of 3, with the same space check and count update as the other
         /// consumables.
         /// </summary>
-        void function7()
+        void BuyLadder()
         {
             if (player.preostaloMesta > 0)
             {
@@ -467,7 +466,7 @@ namespace Mine
         /// Opens a chest for 200, draws a reward, applies it through setImg and then shows the
         /// result panel.
         /// </summary>
-        void function8()
+        void OpenChest()
         {
 
             if (player.smanjiCoins(200))
@@ -678,10 +677,10 @@ namespace Mine
                     image.sprite = imgXray;
                     txt.text = "x1";
                     player.coins += 250;
-                    // The 250 coins added above exactly cover function6's price. With free
+                    // The 250 coins added above exactly cover BuyXray's price. With free
                     // backpack space, the x-ray is bought and coins end where they started. With
-                    // no space, function6 returns early and the 250 coins are kept, saved and shown.
-                    function6();
+                    // no space, BuyXray returns early and the 250 coins are kept, saved and shown.
+                    BuyXray();
                     player.sacuvajCoins();
                     player.ispisiPare(ref pareT);
                     break;

@@ -10,7 +10,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using System;
 using UnityEngine.Events;
 
@@ -119,7 +118,7 @@ namespace Mine
         {
 
             // The chest result panel starts hidden. OpenChest shows it and closeChest hides it.
-            chestPanel.gameObject.SetActive(false);
+            chestPanel.SetActive(false);
 
             gemovi = PlayerPrefs.GetInt("gemovi");
             backpack.onClick.AddListener(UpgradeBackpack);
@@ -192,7 +191,7 @@ namespace Mine
                     }
                     else
                     {
-                        backpack.GetComponentInChildren<Text>().text = (150).ToString() + " gems";
+                        backpack.GetComponentInChildren<Text>().text = "150 gems";
                     }
                 }
 
@@ -259,7 +258,7 @@ namespace Mine
                     }
                     else
                     {
-                        lamp.GetComponentInChildren<Text>().text = (150).ToString() + " gems";
+                        lamp.GetComponentInChildren<Text>().text = "150 gems";
                     }
                 }
             }
@@ -307,7 +306,7 @@ namespace Mine
                     }
                     else
                     {
-                        economy.GetComponentInChildren<Text>().text = (150).ToString() + " gems";
+                        economy.GetComponentInChildren<Text>().text = "150 gems";
                     }
                 }
             }
@@ -478,7 +477,7 @@ namespace Mine
                 int rnd = random.Next(0, 20);
                 setImg(tuStavi, rnd, tuText);
 
-                chestPanel.gameObject.SetActive(true);
+                chestPanel.SetActive(true);
             }
             else
             {
@@ -631,7 +630,7 @@ namespace Mine
             {
                 SceneManager.LoadSceneAsync("Game");
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 SceneManager.LoadSceneAsync("Game");
             }

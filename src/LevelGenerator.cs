@@ -166,7 +166,7 @@ public class LevelGenerator : MonoBehaviour
 
 
         //Izgled Levela u matricu
-        IzgledLevela[0, IzgledLevela.GetLength(1) / 2] = 9;
+        IzgledLevela[0, IzgledLevela.GetLength(1) / 2] = (int)Value.LADDER;
         PostaviRude();
 
     }
@@ -291,7 +291,7 @@ public class LevelGenerator : MonoBehaviour
             {
                 if(x == 0)
                 {
-                    if(IzgledLevela[x, y] != 9)
+                    if(IzgledLevela[x, y] != (int)Value.LADDER)
                     {
                         IzgledLevela[x, y] = -1;
                     }
@@ -331,9 +331,9 @@ public class LevelGenerator : MonoBehaviour
 
 
 
-                if (IzgledLevela[x, y] != 9)
+                if (IzgledLevela[x, y] != (int)Value.LADDER)
                 {
-                    if (IzgledLevela[x, y] != 11)
+                    if (IzgledLevela[x, y] != (int)Value.AIR)
                     {
                         if (IzgledLevela[x, y] != -1)
                         {
@@ -437,7 +437,7 @@ public class LevelGenerator : MonoBehaviour
         }
 
         //Izgled Levela u matricu
-        IzgledLevela[0, IzgledLevela.GetLength(1) / 2] = 9;
+        IzgledLevela[0, IzgledLevela.GetLength(1) / 2] = (int)Value.LADDER;
         StaKoristiti();
         Debug.Log("Zavrsio sta koristiti");
         PronadjiMogucnosti();

@@ -371,7 +371,7 @@ public class PickaxeManager : MonoBehaviour
                                 skidajMuDurabilitySine();
                                 zaCuvanje.energija--;
                                 zaCuvanje.sacuvajEnergiju();
-                                instance.IzgledLevela[-(int)System.Math.Round(player.transform.position.y + Ydifference), (int)System.Math.Round(player.transform.position.x + Xdifference)] = 11;
+                                instance.IzgledLevela[-(int)System.Math.Round(player.transform.position.y + Ydifference), (int)System.Math.Round(player.transform.position.x + Xdifference)] = (int)Value.AIR;
                                 instance.skripta.ZapamtiMatricu(instance.IzgledLevela);
                                 zaCuvanje.ucitajRanac();
                                 GameObject.Find("/Canvas/Ranac").GetComponent<Text>().text = zaCuvanje.preostaloMesta.ToString() + "/" + zaCuvanje.velicinaRanca.ToString() + " slots occupied.";
@@ -392,7 +392,7 @@ public class PickaxeManager : MonoBehaviour
                     skidajMuDurabilitySine();
                     zaCuvanje.energija--;
                     zaCuvanje.sacuvajEnergiju();
-                    instance.IzgledLevela[-(int)System.Math.Round(player.transform.position.y + Ydifference), (int)System.Math.Round(player.transform.position.x + Xdifference)] = 11;
+                    instance.IzgledLevela[-(int)System.Math.Round(player.transform.position.y + Ydifference), (int)System.Math.Round(player.transform.position.x + Xdifference)] = (int)Value.AIR;
                     instance.skripta.ZapamtiMatricu(instance.IzgledLevela);
                     StopDigging();
                 }
@@ -414,13 +414,13 @@ public class PickaxeManager : MonoBehaviour
                         {
                             if ((int)System.Math.Round(bomb.transform.position.x + ii) < instance.IzgledLevela.GetLength(1))
                             {
-                                if (joystick.MatrixValueAtWorldPos(bomb.transform.position.x + ii, bomb.transform.position.y + i) < 9)
+                                if (joystick.MatrixValueAtWorldPos(bomb.transform.position.x + ii, bomb.transform.position.y + i) < (int)Value.LADDER)
                                 {
                                     if (joystick.MatrixValueAtWorldPos(bomb.transform.position.x + ii, bomb.transform.position.y + i) >= 0)
                                     {
                                         TileLocation = new Vector3Int((int)System.Math.Round(bomb.transform.position.x + ii), (int)System.Math.Round(bomb.transform.position.y + i), 0);
                                         GiveMoney(joystick.MatrixValueAtWorldPos(bomb.transform.position.x + ii, bomb.transform.position.y + i));
-                                        instance.IzgledLevela[-(int)System.Math.Round(bomb.transform.position.y + i), (int)System.Math.Round(bomb.transform.position.x + ii)] = 11;
+                                        instance.IzgledLevela[-(int)System.Math.Round(bomb.transform.position.y + i), (int)System.Math.Round(bomb.transform.position.x + ii)] = (int)Value.AIR;
                                         maintilemap.SetTile(TileLocation, null);
                                         oretilemap.SetTile(TileLocation, null);
                                     }
@@ -463,7 +463,7 @@ public class PickaxeManager : MonoBehaviour
                     {
                         if (zaCuvanje.energija > 1)
                         {
-                            if (joystick.MatrixValueAtWorldPos(player.transform.position.x + Xdifference, player.transform.position.y + Ydifference) < 9)
+                            if (joystick.MatrixValueAtWorldPos(player.transform.position.x + Xdifference, player.transform.position.y + Ydifference) < (int)Value.LADDER)
                             {
                                 if (joystick.MatrixValueAtWorldPos(player.transform.position.x + Xdifference, player.transform.position.y + Ydifference) >= 0)
                                 {

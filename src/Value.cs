@@ -1,6 +1,6 @@
 /*
- * Grid values that the joystick compares with: the ladder, as placed at the mine's entrance, and
- * a dug-out cell.
+ * Grid values that the level, the joystick and the pickaxe name: the ladder, as placed at the
+ * mine's entrance, and a dug-out cell.
  */
 public enum Value
 {

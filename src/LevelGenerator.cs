@@ -83,7 +83,7 @@ public class LevelGenerator : MonoBehaviour
     public Tile indestructible;
     public GameObject supica;
 
-    public UnityEngine.UI.Text xrayyy;
+    public Text xrayyy;
     public Tilemap BackgroundTilemap;
     public Tilemap MainTilemap;
     public Tilemap OreTilemap;
@@ -98,7 +98,7 @@ public class LevelGenerator : MonoBehaviour
     public GameObject panel;
     public GameObject lampshade;
     public Image ah;
-    private bool newnew;
+    private bool countNeededGold;
 
     public void ActivateXray()
     {
@@ -126,7 +126,7 @@ public class LevelGenerator : MonoBehaviour
     }
     public float healthTimer;
     private bool xrayactive;
-    private void NijeDusanovaProkletaSkripta()
+    private void GenerisiLevel()
     {
 
         //Postavljanje dimenzija
@@ -214,11 +214,11 @@ public class LevelGenerator : MonoBehaviour
             }
             PlayerPrefs.SetInt("value", 0); 
             NeededGold = 0;
-            newnew = true;
+            countNeededGold = true;
             Debug.Log("Zavrsio dodavanje itema");
             Debug.Log("Poceo stvaranje novog nivoa");
             //kreiranje novog searcih podataka
-            NijeDusanovaProkletaSkripta();
+            GenerisiLevel();
             
         }
         else//ucitavanje sacuvanih podataka 
@@ -228,7 +228,7 @@ public class LevelGenerator : MonoBehaviour
             skripta.UcitajMatricu();
             if (skripta.ucitajXcord() <= 0)
             {
-                newnew = true;
+                countNeededGold = true;
                 GenerateNew = true;
             }
             if (GenerateNew != true)
@@ -236,7 +236,7 @@ public class LevelGenerator : MonoBehaviour
                  IzgledLevela = new int[skripta.ucitajXcord(), skripta.ucitajYcord()];
             }
             
-            newnew = false;
+            countNeededGold = false;
             if (PlayerPrefs.HasKey("NeededGold"))
             {
                 NeededGold = PlayerPrefs.GetInt("NeededGold");
@@ -244,7 +244,7 @@ public class LevelGenerator : MonoBehaviour
             else
             {
                 NeededGold = 0;
-                newnew = true;
+                countNeededGold = true;
             }
             if (GenerateNew != true)
             {
@@ -264,8 +264,8 @@ public class LevelGenerator : MonoBehaviour
         {
             PlayerPrefs.SetInt("value", 0);
             NeededGold = 0;
-            newnew = true;
-            NijeDusanovaProkletaSkripta();
+            countNeededGold = true;
+            GenerisiLevel();
             
         }
         GenerisiTiles();
@@ -355,49 +355,49 @@ public class LevelGenerator : MonoBehaviour
                 {
                     case 1:
                         OreTilemap.SetTile(new Vector3Int(y, -x), Ore1);
-                        if (newnew)
+                        if (countNeededGold)
                         {
                             NeededGold++;
                         }
                         break;
                     case 2:
                         OreTilemap.SetTile(new Vector3Int(y, -x), Ore2);
-                       if (newnew)
+                       if (countNeededGold)
                         {
                             NeededGold += 5;
                         }
                         break;
                     case 3:
                         OreTilemap.SetTile(new Vector3Int(y, -x), Ore3);
-                        if (newnew)
+                        if (countNeededGold)
                         {
                             NeededGold += 10;
                         }
                         break;
                     case 4:
                         OreTilemap.SetTile(new Vector3Int(y, -x), Ore4);
-                        if (newnew)
+                        if (countNeededGold)
                         {
                             NeededGold += 15;
                         }
                         break;
                     case 5:
                         OreTilemap.SetTile(new Vector3Int(y, -x), Ore5);
-                        if (newnew)
+                        if (countNeededGold)
                         {
                             NeededGold += 25;
                         }
                         break;
                     case 6:
                         OreTilemap.SetTile(new Vector3Int(y, -x), Ore6);
-                        if (newnew)
+                        if (countNeededGold)
                         {
                             NeededGold += 35;
                         }
                         break;
                     case 7:
                         OreTilemap.SetTile(new Vector3Int(y, -x), Ore7);
-                        if (newnew)
+                        if (countNeededGold)
                         {
                             NeededGold += 50;
                         }
@@ -405,11 +405,11 @@ public class LevelGenerator : MonoBehaviour
                 }
             }
         }
-        if (newnew)
+        if (countNeededGold)
         {
             NeededGold = NeededGold * 4 / 5;
         }
-        if(newnew)
+        if(countNeededGold)
         PlayerPrefs.SetInt("NeededGold", NeededGold);
 
     }

@@ -112,11 +112,11 @@ public class PickaxeManager : MonoBehaviour
         GameObject.Find("/Canvas/Ranac").GetComponent<Text>().text = zaCuvanje.preostaloMesta.ToString() + "/" + zaCuvanje.velicinaRanca.ToString() + " free space.";
     }
 
-    public void whickPickIsPicked(int hmmmmm)
+    public void whickPickIsPicked(int pick)
     {
-        PickTime = 1.5f / (1.0f + (hmmmmm*0.8f));
+        PickTime = 1.5f / (1.0f + (pick*0.8f));
         setAllActive();
-        switch (hmmmmm)
+        switch (pick)
         {
             case 0:
                 picc1.GetComponent<Image>().color = Color.white;
@@ -134,9 +134,9 @@ public class PickaxeManager : MonoBehaviour
                 picc5.GetComponent<Image>().color = Color.white;
                 break;
         }
-        zaCuvanje.kojiPick = hmmmmm-1;
+        zaCuvanje.kojiPick = pick-1;
         zaCuvanje.sacuvajPick();
-        pickedPick = hmmmmm;
+        pickedPick = pick;
     }
     public void rescueZaBadava()
     {

@@ -206,14 +206,14 @@ public class FixedJoystick : Joystick
         TimeLeft -= Time.deltaTime;
         // Builds m:ss: seconds are TimeLeft minus its whole minutes, floored, with a leading 0
         // below 10, so 125.7 s shows 2:05.
-        string Add = string.Empty;
+        string padding = string.Empty;
         if(Math.Floor(TimeLeft - 60*Math.Floor(TimeLeft/60)) < 10)
         {
-            Add = Add + "0";
+            padding = padding + "0";
         }
         if(TimeLeft > 0)
         {
-            timeleft.text = Math.Floor(TimeLeft / 60).ToString() + ":" + Add + Math.Floor(TimeLeft - 60*Math.Floor(TimeLeft/60)).ToString();
+            timeleft.text = Math.Floor(TimeLeft / 60).ToString() + ":" + padding + Math.Floor(TimeLeft - 60*Math.Floor(TimeLeft/60)).ToString();
         }
         else
         {
@@ -248,13 +248,13 @@ public class FixedJoystick : Joystick
             }
             if(potrebnoGolda > trenutnoGolda)
             {
-                adScript prox = new adScript();
+                adScript skripta = new adScript();
                 prikazanaReklama = true;
                 Transform image = adPanel.transform.Find("Image/ImgReward");
                 Transform title = adPanel.transform.Find("Image/TitleText");
                     title.GetComponent<Text>().text = "Your time is almost up!";
                     setImg(image.GetComponentInChildren<Image>());
-                    prox.setV(2);
+                    skripta.setV(2);
                 adPanel.gameObject.SetActive(true);
             }
             
@@ -518,18 +518,18 @@ public class FixedJoystick : Joystick
     }
 
     /// <summary>
-    /// Returns the last saved countdown plus 30 s; when no countdown was ever saved, the initial
-    /// value of vala is returned instead.
+    /// Returns the last saved countdown plus 30 s; when no countdown was ever saved, 10000000000
+    /// is returned instead.
     /// </summary>
     public float addTime()
     {
-        float vala = 10000000000f;
+        float time = 10000000000f;
         if( PlayerPrefs.HasKey("TimeLeft"))
         {
-             vala = PlayerPrefs.GetFloat("TimeLeft") + 30;
+             time = PlayerPrefs.GetFloat("TimeLeft") + 30;
         }
         
-        return vala;
+        return time;
     }
 
     /// <summary>

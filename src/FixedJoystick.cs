@@ -71,7 +71,7 @@ public class FixedJoystick : Joystick
     public bool GoingToShop = false;
     void Start()
     {
-        adPanel.gameObject.SetActive(false);
+        adPanel.SetActive(false);
         // Must be resolved before the countdown formula below reads instance.Level.
         instance = generator.GetComponent<LevelGenerator>();
         InvokeRepeating("printboi", 0, 0.1f);
@@ -255,7 +255,7 @@ public class FixedJoystick : Joystick
                     title.GetComponent<Text>().text = "Your time is almost up!";
                     setImg(image.GetComponentInChildren<Image>());
                     skripta.setV(2);
-                adPanel.gameObject.SetActive(true);
+                adPanel.SetActive(true);
             }
             
         }

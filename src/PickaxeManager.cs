@@ -309,7 +309,7 @@ public class PickaxeManager : MonoBehaviour
                 setImg(reward.GetComponentInChildren<Image>());
                 pom.setV(3);
                 prikazanaReklama = true;
-                adPanel.gameObject.SetActive(true);
+                adPanel.SetActive(true);
             }
             
         }

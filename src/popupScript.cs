@@ -11,10 +11,10 @@ public class popupScript : MonoBehaviour
 
     public void exitButton()
     {
-        popupPanel.gameObject.SetActive(false);
+        popupPanel.SetActive(false);
     }
     public void adButton()
     {
-        popupPanel.gameObject.SetActive(true);
+        popupPanel.SetActive(true);
     }
 }

@@ -131,24 +131,24 @@ public class playerScript
         sacuvajPick();
     }
 
-    public void ispisiVrednosti(ref Text t1, ref Text t2, ref Text t3, ref Text t4, ref Text t5, ref Text t6, ref Text t7, ref Text t8, ref Text t9, ref Text t10, ref Text t11, ref Text t12, ref Text t13, ref Text t14)
+    public void ispisiVrednosti(ref Text levelRanacT, ref Text levelLampaT, ref Text levelEkonomijaT, ref Text dynamitT, ref Text bombT, ref Text xrayT, ref Text ladderT, ref Text rescueT, ref Text chestT, ref Text pick1T, ref Text pick2T, ref Text pick3T, ref Text pick4T, ref Text pick5T)
     {
         ucitajSveSve();
 
-        t1.text = "Level "+levelRanac;
-        t2.text = "Level "+levelLampa;
-        t3.text = "Level "+levelEkonomija;
-        t4.text = "Count "+dynamit;
-        t5.text = "Count "+bomb;
-        t6.text = "Count "+xray;
-        t7.text = "Count "+ladder;
-        t8.text = "Count "+rescue;
-        t9.text = "Count "+chest;
-        t10.text = "Count "+pick1;
-        t11.text = "Count "+pick2;
-        t12.text = "Count "+pick3;
-        t13.text = "Count "+pick4;
-        t14.text = "Count "+pick5;
+        levelRanacT.text = "Level "+levelRanac;
+        levelLampaT.text = "Level "+levelLampa;
+        levelEkonomijaT.text = "Level "+levelEkonomija;
+        dynamitT.text = "Count "+dynamit;
+        bombT.text = "Count "+bomb;
+        xrayT.text = "Count "+xray;
+        ladderT.text = "Count "+ladder;
+        rescueT.text = "Count "+rescue;
+        chestT.text = "Count "+chest;
+        pick1T.text = "Count "+pick1;
+        pick2T.text = "Count "+pick2;
+        pick3T.text = "Count "+pick3;
+        pick4T.text = "Count "+pick4;
+        pick5T.text = "Count "+pick5;
     }
 
     public void ucitajRanac()

@@ -21,14 +21,12 @@ public class BombButton : MonoBehaviour
 
             GameObject.Find("/Canvas/Ranac").GetComponent<Text>().text = GameObject.Find("/Canvas/PickaxeButton").GetComponent<PickaxeManager>().zaCuvanje.preostaloMesta.ToString() + "/" + GameObject.Find("/Canvas/PickaxeButton").GetComponent<PickaxeManager>().zaCuvanje.velicinaRanca.ToString() + " free space.";
 
-            string text = GameObject.Find("/Canvas/PickaxeButton").GetComponent<PickaxeManager>().zaCuvanje.preostaloMesta.ToString() + "/" + GameObject.Find("/Canvas/PickaxeButton").GetComponent<PickaxeManager>().zaCuvanje.velicinaRanca.ToString() + " free space.";
-            Debug.Log(text);
+            Debug.Log(GameObject.Find("/Canvas/PickaxeButton").GetComponent<PickaxeManager>().zaCuvanje.preostaloMesta.ToString() + "/" + GameObject.Find("/Canvas/PickaxeButton").GetComponent<PickaxeManager>().zaCuvanje.velicinaRanca.ToString() + " free space.");
             Debug.Log(GameObject.Find("/Canvas/PickaxeButton").GetComponent<PickaxeManager>().zaCuvanje.bomb);
 
             if(PlayerPrefs.GetInt("Bomb") > 0)
             {
-                GameObject pika = GameObject.Find("/Canvas/scrollListInv/listViewportInv/listContentInv/bomba");
-                pika.GetComponentInChildren<Text>().text = PlayerPrefs.GetInt("Bomb").ToString();
+                GameObject.Find("/Canvas/scrollListInv/listViewportInv/listContentInv/bomba").GetComponentInChildren<Text>().text = PlayerPrefs.GetInt("Bomb").ToString();
             }
             else
             {

@@ -18,8 +18,7 @@ public class dinamittt : MonoBehaviour
 
             if(PlayerPrefs.GetInt("Dynamit") > 0)
             {
-                GameObject pika = GameObject.Find("/Canvas/scrollListInv/listViewportInv/listContentInv/dinamit");
-                pika.GetComponentInChildren<Text>().text = PlayerPrefs.GetInt("Dynamit").ToString();
+                GameObject.Find("/Canvas/scrollListInv/listViewportInv/listContentInv/dinamit").GetComponentInChildren<Text>().text = PlayerPrefs.GetInt("Dynamit").ToString();
             }
             else
             {

@@ -9,8 +9,7 @@ public class levelup : MonoBehaviour
     {
         js.GoingToShop = true;
         PlayerPrefs.SetInt("NewLevel", 1);
-        playerScript sa = new playerScript();
-        int level = sa.ucitajLevel();
+        int level = new playerScript().ucitajLevel();
         PlayerPrefs.SetFloat("TimeLeft", 120 + 25 * (1 + level + 1));
         PlayerPrefs.SetInt("level", level + 1);
         SceneManager.LoadScene("Shop");

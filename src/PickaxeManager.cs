@@ -59,7 +59,7 @@ public class PickaxeManager : MonoBehaviour
         rudaButton5.GetComponentInChildren<Text>().text = zaCuvanje.ruda5.ToString();
         rudaButton6.GetComponentInChildren<Text>().text = zaCuvanje.ruda6.ToString();
         rudaButton7.GetComponentInChildren<Text>().text = zaCuvanje.ruda7.ToString();
-        try {whickPickIsPicked(0); if (proveriMuDurability() <= 0) throw new System.Exception();} catch { try {whickPickIsPicked(1); if (proveriMuDurability() <= 0) throw new System.Exception();} catch { try {whickPickIsPicked(2); if (proveriMuDurability() <= 0) throw new System.Exception();} catch { try {whickPickIsPicked(3); if (proveriMuDurability() <= 0) throw new System.Exception();} catch { try {whickPickIsPicked(4);} catch { }}}}};
+        for (int pick = 0; pick < 5; pick++) { try { whickPickIsPicked(pick); if (proveriMuDurability() > 0) break; } catch { } }
         if (zaCuvanje.pick1 > 0)
         {
             picc1.GetComponentInChildren<Text>().text = zaCuvanje.pick1.ToString();

@@ -462,8 +462,8 @@ namespace Mine
             }
         }
         /// <summary>
-        /// Opens a chest for 200, draws a reward, applies it through setImg and then shows the
-        /// result panel.
+        /// Opens a chest for 200, draws a reward, applies it through setImg, shows the coins left
+        /// and then the result panel.
         /// </summary>
         void OpenChest()
         {
@@ -476,6 +476,7 @@ namespace Mine
                 // Random is created on each click.
                 int rnd = random.Next(0, 20);
                 setImg(tuStavi, rnd, tuText);
+                player.ispisiPare(ref pareT);
 
                 chestPanel.SetActive(true);
             }
@@ -678,10 +679,9 @@ namespace Mine
                     player.coins += 250;
                     // The 250 coins added above exactly cover BuyXray's price. With free
                     // backpack space, the x-ray is bought and coins end where they started. With
-                    // no space, BuyXray returns early and the 250 coins are kept, saved and shown.
+                    // no space, BuyXray returns early and the 250 coins are kept and saved.
                     BuyXray();
                     player.sacuvajCoins();
-                    player.ispisiPare(ref pareT);
                     break;
                 // A single gem is added and saved through sacuvajGem, and the gem label is
                 // rewritten directly because ispisiPare only handles the gold label here.
@@ -691,7 +691,6 @@ namespace Mine
                     player.gemovi += 1;
                     player.sacuvajGem();
                     GameObject.Find("/Canvas/gemovi").GetComponent<Text>().text = player.gemovi.ToString();
-                    player.ispisiPare(ref pareT);
                     break;
             }
         }
